@@ -216,9 +216,11 @@ namespace wpfXiaoxiaole
         /// <summary>
         /// Four-way recursive flood fill from start over cells equal to pic, marking each in
         /// TempData. Each bounds test checks only the coordinate that moves.
+        /// An empty cell (0) forms no group: it would leave TempData unmarked and recurse forever.
         /// </summary>
         private void Check(int pic, Position start)
         {
+            if (pic == 0) return;
             TempData[start.Row, start.Col] = pic;
             Position yxd = start.GetPosition(Direction.Down);
             if (yxd.Row < 10 && TempData[yxd.Row, yxd.Col] == 0)//未检查

@@ -71,6 +71,19 @@ namespace wpfXiaoxiaole.Tests
         }
 
         [Fact]
+        public void MoveIntoAnEmptyCellIsAPlainMove()
+        {
+            var game = Board();
+            var data = Data(game);
+            data[5, 4] = data[4, 5] = 0;
+            int tile = data[4, 4];
+            game.XiaoXiao(new Position(4, 4), new Position(5, 4));
+            Assert.Equal((0, tile), (data[4, 4], data[5, 4]));
+            Assert.Equal(0, game.Score);
+            Assert.False(game.IsRedraw);
+        }
+
+        [Fact]
         public void DoubleClearScoresTwiceAddsTimeAndRefills()
         {
             var game = Board();
