@@ -222,36 +222,36 @@ namespace wpfXiaoxiaole
         {
             if (pic == 0) return;
             TempData[start.Row, start.Col] = pic;
-            Position yxd = start.GetPosition(Direction.Down);
-            if (yxd.Row < 10 && TempData[yxd.Row, yxd.Col] == 0)//未检查
+            Position down = start.GetPosition(Direction.Down);
+            if (down.Row < 10 && TempData[down.Row, down.Col] == 0)//未检查
             {
-                if (data[yxd.Row, yxd.Col] == pic)//符合条件
+                if (data[down.Row, down.Col] == pic)//符合条件
                 {
-                    Check(pic, yxd);//递归
+                    Check(pic, down);//递归
                 }
             }
-            Position yzd = start.GetPosition(Direction.Left);
-            if (yzd.Col >= 0 && TempData[yzd.Row, yzd.Col] == 0)
+            Position left = start.GetPosition(Direction.Left);
+            if (left.Col >= 0 && TempData[left.Row, left.Col] == 0)
             {
-                if (data[yzd.Row, yzd.Col] == pic)
+                if (data[left.Row, left.Col] == pic)
                 {
-                    Check(pic, yzd);
+                    Check(pic, left);
                 }
             }
-            Position yud = start.GetPosition(Direction.Up);
-            if (yud.Row >= 0 && TempData[yud.Row, yud.Col] == 0)
+            Position up = start.GetPosition(Direction.Up);
+            if (up.Row >= 0 && TempData[up.Row, up.Col] == 0)
             {
-                if (data[yud.Row, yud.Col] == pic)
+                if (data[up.Row, up.Col] == pic)
                 {
-                    Check(pic, yud);
+                    Check(pic, up);
                 }
             }
-            Position ysd = start.GetPosition(Direction.Righ);
-            if (ysd.Col < 10 && TempData[ysd.Row, ysd.Col] == 0)
+            Position right = start.GetPosition(Direction.Righ);
+            if (right.Col < 10 && TempData[right.Row, right.Col] == 0)
             {
-                if (data[ysd.Row, ysd.Col] == pic)
+                if (data[right.Row, right.Col] == pic)
                 {
-                    Check(pic, ysd);
+                    Check(pic, right);
                 }
             }
         }
