@@ -278,18 +278,15 @@ namespace wpfXiaoxiaole
         public bool IsSuccess()
         {
             // The level is won when the board is empty or the score reaches LimitScore.
-            bool isSucc = false;
-            bool isHas = HasPic();
-            if (!isHas)
+            if (!HasPic())
             {
                 return true;
             }
-            isHas = Score >= LimitScore();
-            if (isHas)
+            if (Score >= LimitScore())
             {
                 return true;
             }
-            return isSucc;
+            return false;
         }
         public int LimitScore()
         {
