@@ -157,25 +157,25 @@ namespace wpfXiaoxiaole
             //检查begin
             initTempData();
             Check(picBegin, begin);
-            int numBegin = CountTempData();
+            int num = CountTempData();
             int xiaoxiaoCount = 0;
             int all = 0;
-            if (numBegin >= 3)
+            if (num >= 3)
             {
-                CalculateScore(numBegin);
+                CalculateScore(num);
                 ClearPic();
                 xiaoxiaoCount++;
-                all += numBegin;
+                all += num;
             }
             int picEnd = data[end.Row, end.Col];
             initTempData();
             Check(picEnd, end);
-            numBegin = CountTempData();
-            if (numBegin >= 3)
+            num = CountTempData();
+            if (num >= 3)
             {
-                CalculateScore(numBegin);
+                CalculateScore(num);
                 ClearPic();
-                all += numBegin;
+                all += num;
                 xiaoxiaoCount += 1;
             }
             // Both cells formed groups, which earns AwardTime extra seconds.
