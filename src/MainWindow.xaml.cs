@@ -106,14 +106,14 @@ namespace wpfXiaoxiaole
             }
         }
         /// <summary>
-        /// Linear search by attached row and column. Returns null when no child sits at zb.
+        /// Linear search by attached row and column. Returns null when no child sits at pos.
         /// </summary>
-        private Border GetPositonBorder(Position zb)
+        private Border GetPositonBorder(Position pos)
         {
             for (int i = 0; i < this.grdMap.Children.Count; i++)
             {
                 UIElement ui = this.grdMap.Children[i];
-                if (Grid.GetRow(ui) == zb.Row && Grid.GetColumn(ui) == zb.Col)
+                if (Grid.GetRow(ui) == pos.Row && Grid.GetColumn(ui) == pos.Col)
                 {
                     return ui as Border;
                 }

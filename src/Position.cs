@@ -29,17 +29,17 @@ namespace wpfXiaoxiaole
         /// <summary>
         /// Only orthogonal adjacency counts as Neighbour. Diagonal cells give Other.
         /// </summary>
-        public PositionType JudgePosition(Position zb)
+        public PositionType JudgePosition(Position pos)
         {
-            if (Row==zb.Row && Col==zb.Col)
+            if (Row==pos.Row && Col==pos.Col)
             {
                 return PositionType.SamePoint;
             }
-            else if (Col == zb.Col && (Row == zb.Row + 1 || Row == zb.Row - 1))
+            else if (Col == pos.Col && (Row == pos.Row + 1 || Row == pos.Row - 1))
             {
                 return PositionType.Neighbour;
             }
-            else if (Row == zb.Row && (Col == zb.Col + 1 || Col == zb.Col - 1))
+            else if (Row == pos.Row && (Col == pos.Col + 1 || Col == pos.Col - 1))
             {
                 return PositionType.Neighbour;
             }
